@@ -7,7 +7,6 @@ using System.Threading.Tasks;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using System.Drawing;
-using C1.DataCollection;
 using Blazor_Server.Data;
 
 namespace Blazor_Server.Pages

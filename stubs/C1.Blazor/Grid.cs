@@ -1,0 +1,139 @@
+// Stand-in for the grid library that Pages/Index.razor.cs names (C1.Blazor.Grid), which no registry
+// here serves. It holds only the members that the page calls, and what FlexGrid needs to run them.
+using System.Collections.Generic;
+using C1.Blazor.Core;
+using Microsoft.AspNetCore.Components;
+
+namespace C1.Blazor.Grid
+{
+    public enum GridCellType
+    {
+        Cell,
+        ColumnHeader,
+        RowHeader
+    }
+
+    public enum GridAllowMerging
+    {
+        None,
+        Cells
+    }
+
+    public enum GridLinesVisibility
+    {
+        None,
+        All
+    }
+
+    /// <summary>
+    /// A column width. Star shares the grid's width between the columns.
+    /// </summary>
+    public sealed class GridLength
+    {
+        public static readonly GridLength Star = new GridLength();
+
+        private GridLength()
+        {
+        }
+    }
+
+    /// <summary>
+    /// The slots from (Row, Column) down to Row2 in one column.
+    /// </summary>
+    public class GridCellRange
+    {
+        public GridCellRange(int row, int column)
+        {
+            Row = row;
+            Row2 = row;
+            Column = column;
+        }
+
+        public int Row { get; set; }
+        public int Row2 { get; set; }
+        public int Column { get; set; }
+    }
+
+    /// <summary>
+    /// A row holds its own values, one for each column.
+    /// </summary>
+    public class GridRow
+    {
+        internal readonly Dictionary<GridColumn, object> Values = new Dictionary<GridColumn, object>();
+
+        public bool AllowMerging { get; set; }
+    }
+
+    public class GridColumn
+    {
+        public bool AllowMerging { get; set; }
+        public C1HorizontalAlignment HorizontalAlignment { get; set; }
+        public C1HorizontalAlignment HeaderHorizontalAlignment { get; set; }
+
+        /// <summary>
+        /// Stores the value in the row given, for this column. The row belongs to one panel already,
+        /// so the cell type does not move it.
+        /// </summary>
+        public void SetCellValue(GridCellType cellType, GridRow row, object value)
+        {
+            row.Values[this] = value;
+        }
+    }
+
+    /// <summary>
+    /// The rows of one part of the grid, read and written as [row, column].
+    /// </summary>
+    public class GridPanel
+    {
+        private readonly FlexGrid grid;
+
+        internal GridPanel(FlexGrid grid)
+        {
+            this.grid = grid;
+        }
+
+        public List<GridRow> Rows { get; } = new List<GridRow>();
+
+        public object this[int row, int column]
+        {
+            get => Rows[row].Values.TryGetValue(grid.Columns[column], out var value) ? value : null;
+            set => Rows[row].Values[grid.Columns[column]] = value;
+        }
+    }
+
+    public class GridCellFactory
+    {
+        public FlexGrid Grid { get; set; }
+
+        /// <summary>
+        /// Data cells on every second row take the grid's AlternatingRowStyle.
+        /// </summary>
+        public virtual void PrepareCellStyle(GridCellType cellType, GridCellRange range, C1Style style, C1Thickness internalBorders)
+        {
+            if (cellType == GridCellType.Cell && range.Row % 2 == 1 && Grid.AlternatingRowStyle != null)
+                style.Merge(Grid.AlternatingRowStyle);
+        }
+
+        /// <summary>
+        /// Shows the slot's value as text.
+        /// </summary>
+        public virtual RenderFragment GetCellContentRenderFragment(GridCellType cellType, GridCellRange range)
+        {
+            var panel = cellType == GridCellType.ColumnHeader ? Grid.ColumnHeaders : Grid.Cells;
+            var value = panel[range.Row, range.Column];
+            return builder => builder.AddContent(0, value?.ToString());
+        }
+    }
+
+    public class GridMergeManager
+    {
+        public FlexGrid Grid { get; set; }
+
+        public GridAllowMerging AllowMerging => Grid.AllowMerging;
+
+        public virtual GridCellRange GetMergedRange(GridCellType cellType, GridCellRange range)
+        {
+            return range;
+        }
+    }
+}
