@@ -1,3 +1,4 @@
+using Blazor_Server.Data;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.Extensions.DependencyInjection;
@@ -15,6 +16,7 @@ namespace Blazor_Server
             builder.WebHost.UseStaticWebAssets();
 
             builder.Services.AddRazorComponents().AddInteractiveServerComponents();
+            AddServices(builder.Services);
 
             var app = builder.Build();
 
@@ -23,6 +25,14 @@ namespace Blazor_Server
             app.MapRazorComponents<App>().AddInteractiveServerRenderMode();
 
             app.Run();
+        }
+
+        /// <summary>
+        /// The services that the pages inject.
+        /// </summary>
+        public static void AddServices(IServiceCollection services)
+        {
+            services.AddSingleton<WeatherForecastService>();
         }
     }
 }
