@@ -339,7 +339,8 @@ namespace Blazor_Server.Pages
                     Cell cell = GridData.Cells.ElementAt(startCells);
 
                     cellType = GridCellType.Cell;
-                    if (r < GridData.FixedRows)
+                    // r counts the data rows only; in the whole grid they stand below the header rows.
+                    if (r + GridData.FixedRows < GridData.FixedRows)
                         cellType = GridCellType.ColumnHeader;
                     column = (GridColumn)grid.Columns[c];
                     column.SetCellValue(cellType, gridRow, cell);
