@@ -16,6 +16,7 @@ namespace C1.Blazor.Grid
     {
         public FlexGrid()
         {
+            Columns = new GridColumnCollection(this);
             Cells = new GridPanel(this);
             ColumnHeaders = new GridPanel(this);
         }
@@ -35,7 +36,7 @@ namespace C1.Blazor.Grid
         [Parameter] public GridLinesVisibility GridLinesVisibility { get; set; }
         [Parameter] public GridLinesVisibility ColumnHeaderGridLinesVisibility { get; set; }
 
-        public List<GridColumn> Columns { get; } = new List<GridColumn>();
+        public GridColumnCollection Columns { get; }
         public GridPanel Cells { get; }
         public GridPanel ColumnHeaders { get; }
         public List<GridRow> Rows => Cells.Rows;

@@ -1,6 +1,7 @@
 // Stand-in for the grid library that Pages/Index.razor.cs names (C1.Blazor.Grid), which no registry
 // here serves. It holds only the members that the page calls, and what FlexGrid needs to run them.
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using C1.Blazor.Core;
 using Microsoft.AspNetCore.Components;
 
@@ -70,13 +71,35 @@ namespace C1.Blazor.Grid
         public C1HorizontalAlignment HorizontalAlignment { get; set; }
         public C1HorizontalAlignment HeaderHorizontalAlignment { get; set; }
 
+        internal FlexGrid Grid { get; set; }
+
         /// <summary>
-        /// Stores the value in the row given, for this column. The row belongs to one panel already,
-        /// so the cell type does not move it.
+        /// Stores the value for this column in the panel that the cell type names, in the row at the
+        /// place that the row given has among the data rows.
         /// </summary>
         public void SetCellValue(GridCellType cellType, GridRow row, object value)
         {
-            row.Values[this] = value;
+            var panel = cellType == GridCellType.ColumnHeader ? Grid.ColumnHeaders : Grid.Cells;
+            panel[Grid.Rows.IndexOf(row), Grid.Columns.IndexOf(this)] = value;
+        }
+    }
+
+    /// <summary>
+    /// The grid's columns; each column added knows its grid.
+    /// </summary>
+    public class GridColumnCollection : Collection<GridColumn>
+    {
+        private readonly FlexGrid grid;
+
+        internal GridColumnCollection(FlexGrid grid)
+        {
+            this.grid = grid;
+        }
+
+        protected override void InsertItem(int index, GridColumn item)
+        {
+            item.Grid = grid;
+            base.InsertItem(index, item);
         }
     }
 
