@@ -332,7 +332,7 @@ namespace Blazor_Server.Pages
             // first entry after the headers.
             for (int r = 0; r < GridData.Rows - GridData.FixedRows; r++)
             {
-                gridRow = (GridRow)grid.Rows[r];
+                gridRow = grid.Rows[r];
 
                 for (int c = 0; c < GridData.Columns; c++)
                 {
@@ -342,7 +342,7 @@ namespace Blazor_Server.Pages
                     // r counts the data rows only; in the whole grid they stand below the header rows.
                     if (r + GridData.FixedRows < GridData.FixedRows)
                         cellType = GridCellType.ColumnHeader;
-                    column = (GridColumn)grid.Columns[c];
+                    column = grid.Columns[c];
                     column.SetCellValue(cellType, gridRow, cell);
 
                     startCells++;
