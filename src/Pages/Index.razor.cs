@@ -104,8 +104,6 @@ namespace Blazor_Server.Pages
         {
             public override GridCellRange GetMergedRange(GridCellType cellType, GridCellRange range)
             {
-                var grid = Grid;
-
                 // Custom merging applies only when the grid allows cell merging and the request is
                 // for a data cell. Headers fall back to the base behaviour.
                 if (AllowMerging == GridAllowMerging.Cells && cellType == GridCellType.Cell)
@@ -113,10 +111,10 @@ namespace Blazor_Server.Pages
                     // Walks down from the requested row and extends Row2 while the next row holds
                     // the same text. It stops before the last row, so the index i + 1 stays within
                     // range.
-                    for (int i = range.Row; i < grid.Rows.Count - 1; i++)
+                    for (int i = range.Row; i < Grid.Rows.Count - 1; i++)
                     {
-                        Cell cell = (Cell)grid.Cells[i, range.Column];
-                        Cell nextCell = (Cell)grid.Cells[i + 1, range.Column];
+                        Cell cell = (Cell)Grid.Cells[i, range.Column];
+                        Cell nextCell = (Cell)Grid.Cells[i + 1, range.Column];
 
                         // Empty or null values never merge, so image-only cells with no Value stay
                         // separate even when they sit next to each other.
@@ -135,8 +133,8 @@ namespace Blazor_Server.Pages
                     // range.
                     for (int i = range.Row; i > 0; i--)
                     {
-                        Cell cell = (Cell)grid.Cells[i, range.Column];
-                        Cell prevCell = (Cell)grid.Cells[i - 1, range.Column];
+                        Cell cell = (Cell)Grid.Cells[i, range.Column];
+                        Cell prevCell = (Cell)Grid.Cells[i - 1, range.Column];
 
                         if (cell.Value != prevCell.Value || string.IsNullOrEmpty(cell.Value))
                         {
