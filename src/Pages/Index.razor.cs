@@ -363,7 +363,7 @@ namespace Blazor_Server.Pages
         private void BuildGrid()
         {
 
-            // Prepare Colomns.
+            // Prepare Columns.
             if (grid.Columns.Count() > GridData.Columns)
             {
                 for (int i = grid.Columns.Count; i > GridData.Columns; i--)
